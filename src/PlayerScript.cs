@@ -1,0 +1,74 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+[Serializable]
+public class PlayerScript : MonoBehaviour
+{
+    public int speed;
+
+    public Rigidbody Bullet;
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+        float x;
+        Vector3 vector3;
+        float x1;
+        Vector3 vector31;
+        float single;
+
+        // Screen edges are converted to world x so the limits follow the camera and resolution.
+        float x2 = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
+        float x3 = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;
+        if ((transform.position.x < x2)) 
+        {
+            // Moving past either edge wraps the player to the opposite side.
+            x = x3;
+            vector3 = transform.position;
+            vector31.x = vector3.x = x;
+            transform.position = vector3;
+        }
+
+        if ((transform.position.x > x3)) 
+        {
+            x1 = x2;
+            vector31 = transform.position;
+            vector3.x = vector31.x = x1;
+            transform.position = vector31;
+        }
+
+        single = speed*Input.GetAxis("Horizontal")*Time.deltaTime;
+        transform.Translate(Vector3.right * single);
+        if (Input.GetKeyDown("space") == true)
+        {
+            Rigidbody rigidbody = null;
+            Quaternion quaternion = transform.rotation;
+            // Writes the raw y component of the quaternion rather than a rotation angle in
+            // degrees.
+            quaternion.y = 90;
+            rigidbody = (Rigidbody)Object.Instantiate(Bullet, transform.position, quaternion);
+            // Each shot uses one bullet; when the count reaches 0, the generator ends the level.
+            SphereGenerator.maximumBullets = SphereGenerator.maximumBullets - 1;
+        }
+    }
+
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        if ((other.tag == "Sphere")) 
+        {
+            // A ball hitting the player costs one life and is removed, so it can only do this
+            // once.
+            SphereGenerator.lives = SphereGenerator.lives - 1;
+            Object.Destroy(other.gameObject);
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}
