@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class Person
+{
+    public string name;
+
+    public int score;
+}
