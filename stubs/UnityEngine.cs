@@ -411,7 +411,7 @@ public static class Application
             }
         }
         GUI.lines.Clear();
-        Send(Live<MonoBehaviour>(), "OnGUI");
+        Send(behaviours, "OnGUI");
         objects.RemoveAll(gameObject => gameObject.destroyed);
         Time.time += Time.deltaTime;
         Input.horizontal = 0;

@@ -28,7 +28,7 @@ public class Program
             };
             // left, right and wait take a number of frames; click and type take a text; space takes nothing.
             int frames = 1;
-            if (input == null || ("left right wait".Contains(verb) ? !int.TryParse(arg, out frames) || frames < 0 : (verb == "space") != (arg == "")))
+            if (input == null || (verb is "left" or "right" or "wait" ? !int.TryParse(arg, out frames) || frames < 0 : (verb == "space") != (arg == "")))
             {
                 Console.WriteLine("unknown command: " + line);
                 continue;
