@@ -24,7 +24,7 @@ public class BulletScript : MonoBehaviour
     {
         float single;
         // Movement is scaled by frame time, so speed is in units per second; bullets travel toward
-        // negative x.
+        // their own negative x, which the player's half turn points along world +x.
         single = speed*Time.deltaTime;
         transform.Translate(Vector3.left * single);
         // Once past x = 3 the bullet switches to Material2 every frame after that.

@@ -48,9 +48,9 @@ public class PlayerScript : MonoBehaviour
         {
             Rigidbody rigidbody = null;
             Quaternion quaternion = transform.rotation;
-            // Writes the raw y component of the quaternion rather than a rotation angle in
-            // degrees.
-            quaternion.y = 90;
+            // Half a turn about y, so the bullet's left points along +x in the player's plane.
+            quaternion.y = 1;
+            quaternion.w = 0;
             rigidbody = (Rigidbody)Object.Instantiate(Bullet, transform.position, quaternion);
             // Each shot uses one bullet; when the count reaches 0, the generator ends the level.
             SphereGenerator.maximumBullets = SphereGenerator.maximumBullets - 1;
