@@ -44,25 +44,17 @@ public class BulletScript : MonoBehaviour
             // bursts. Any other scale takes the points but neither shrinks nor bursts.
             if ((other.gameObject.transform.localScale.x == 1f))
             {
-                float single1;
-                Vector3 vector3;
-                float single2;
-                Vector3 vector31;
-                float single3;
-                single1 = 0.8f;
-                vector31 = other.gameObject.transform.localScale;
-                vector3.x = vector31.x = single1;
+                Vector3 localScale = other.gameObject.transform.localScale;
+                localScale.x = 0.8f;
                 // Each axis is written back separately because localScale returns a copy; editing
                 // the copy alone changes nothing.
-                other.gameObject.transform.localScale = vector31;
-                single2 = 0.8f;
-                vector3 = other.gameObject.transform.localScale;
-                vector31.y = vector3.y = single2;
-                other.gameObject.transform.localScale = vector3;
-                single3 = 0.8f;
-                vector31 = other.gameObject.transform.localScale;
-                vector3.z = vector31.z = single3;
-                other.gameObject.transform.localScale = vector31;
+                other.gameObject.transform.localScale = localScale;
+                localScale = other.gameObject.transform.localScale;
+                localScale.y = 0.8f;
+                other.gameObject.transform.localScale = localScale;
+                localScale = other.gameObject.transform.localScale;
+                localScale.z = 0.8f;
+                other.gameObject.transform.localScale = localScale;
                 other.gameObject.renderer.material = Material3;
             }
             else if ((other.gameObject.transform.localScale.x == 0.8f))
