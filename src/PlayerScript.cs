@@ -16,10 +16,7 @@ public class PlayerScript : MonoBehaviour
 
     public virtual void Update()
     {
-        float x;
-        Vector3 vector3;
-        float x1;
-        Vector3 vector31;
+        Vector3 position;
         float single;
 
         // Screen edges are converted to world x so the limits follow the camera and resolution.
@@ -28,18 +25,16 @@ public class PlayerScript : MonoBehaviour
         if ((transform.position.x < x2)) 
         {
             // Moving past either edge wraps the player to the opposite side.
-            x = x3;
-            vector3 = transform.position;
-            vector31.x = vector3.x = x;
-            transform.position = vector3;
+            position = transform.position;
+            position.x = x3;
+            transform.position = position;
         }
 
         if ((transform.position.x > x3)) 
         {
-            x1 = x2;
-            vector31 = transform.position;
-            vector3.x = vector31.x = x1;
-            transform.position = vector31;
+            position = transform.position;
+            position.x = x2;
+            transform.position = position;
         }
 
         single = speed*Input.GetAxis("Horizontal")*Time.deltaTime;
