@@ -60,15 +60,11 @@ public class SphereScript : MonoBehaviour
     {
         // A constant leftward push every frame, so the drift speed depends on the frame rate.
         rigidbody.AddForce(Vector3.left * 2f);
-        float single1;
-        Vector3 vector31;
-        Vector3 vector32;
-        single1 = -2.694192f;
-        vector32 = transform.position;
+        Vector3 position = transform.position;
         // Pins the ball to a fixed depth so it stays in the plane where bullets and the player
         // move.
-        vector31.z = vector32.z = single1;
-        transform.position = vector32;
+        position.z = -2.694192f;
+        transform.position = position;
     }
 
     public virtual void FixedUpdate()
