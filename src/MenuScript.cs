@@ -51,8 +51,8 @@ public class MenuScript : MonoBehaviour
     {
         GUI.skin = skin;
         GUI.Box(new Rect((float)5, (float)5, (float)210, (float)250), "High Scores");
-        int y = 10;
-        int num = 40;
+        int x = 10;
+        int y = 40;
         Person person2;
         // The list is walked through the UnityScript runtime, and each item is coerced to Person
         // if needed.
@@ -65,11 +65,11 @@ public class MenuScript : MonoBehaviour
                 person = RuntimeServices.Coerce(person, typeof(Person));
             }
             person2 = (Person)person;
-            GUI.Label(new Rect((float)y, (float)num, (float)250, (float)20), 
+            GUI.Label(new Rect((float)x, (float)y, (float)250, (float)20), 
                 RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" Name: ", person2.name), " - "), (object)person2.score));
             UnityRuntimeServices.Update(enumerator, person2);
             // Rows sit 15 pixels apart, starting at y = 40, so five rows end at y = 100.
-            num = (int)num + 15;
+            y = y + 15;
         }
         GUI.Box(new Rect((float)(Screen.width / 2 - 70), (float)5, (float)200, (float)50), "FaTTi BomBeRRR");
         GUI.Box(new Rect((float)(Screen.width / 2 - 70), (float)100, (float)200, (float)250), "Difficulty");
