@@ -20,20 +20,20 @@ public class PlayerScript : MonoBehaviour
         float single;
 
         // Screen edges are converted to world x so the limits follow the camera and resolution.
-        float x2 = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
-        float x3 = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;
-        if ((transform.position.x < x2)) 
+        float leftEdge = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
+        float rightEdge = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;
+        if ((transform.position.x < leftEdge)) 
         {
             // Moving past either edge wraps the player to the opposite side.
             position = transform.position;
-            position.x = x3;
+            position.x = rightEdge;
             transform.position = position;
         }
 
-        if ((transform.position.x > x3)) 
+        if ((transform.position.x > rightEdge)) 
         {
             position = transform.position;
-            position.x = x2;
+            position.x = leftEdge;
             transform.position = position;
         }
 
